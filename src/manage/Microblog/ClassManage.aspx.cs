@@ -4,9 +4,9 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using ZoomLa.BLL;
-using ZoomLa.Model;
-using ZoomLa.Common;
+using EvreTix.BLL;
+using EvreTix.Model;
+using EvreTix.Common;
 public partial class manage_Microblog_ClassManage : System.Web.UI.Page
 {
 

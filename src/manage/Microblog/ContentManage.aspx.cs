@@ -6,9 +6,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using ZoomLa.BLL;
-using ZoomLa.Model;
-using ZoomLa.Common;
+using EvreTix.BLL;
+using EvreTix.Model;
+using EvreTix.Common;
 using System.Text.RegularExpressions;
 public partial class manage_Microblog_ContentManage : System.Web.UI.Page
 {

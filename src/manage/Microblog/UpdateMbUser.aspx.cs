@@ -5,9 +5,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using ZoomLa.BLL;
-using ZoomLa.Model;
-using ZoomLa.Common;
+using EvreTix.BLL;
+using EvreTix.Model;
+using EvreTix.Common;
 public partial class manage_Microblog_UpdateMbUser : System.Web.UI.Page
 {
     B_Microb bmicrob = new B_Microb();
