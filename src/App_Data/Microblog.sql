@@ -1,0 +1,7 @@
+create table MbClass (id integer primary key autoincrement, ClassName text not null, Classid integer not null default 0);
+create table MbTheme (Id integer primary key autoincrement, ThemeCon text not null, Title text, ClassId integer not null default 0, IsUse integer not null default 0, Recommon integer not null default 1, Hot integer not null default 1, Attention integer not null default 0, TopicNum integer not null default 0, Creater integer not null default 0, CreateTime datetime, imgUrl text);
+create table Users (UserID integer primary key autoincrement, UserName text not null);
+create table Microb (id integer primary key autoincrement, UserId integer not null, Start integer not null default 1, Certification integer not null default 0, Elect integer not null default 0, Remark text default '', CRemark text default '', Record text default '', Mbtitle text default '');
+create table Mbtopic (id integer primary key autoincrement, UserID integer not null, ThemeId integer not null default 0, Types integer not null default 0, Content text not null, ForId integer not null default 0, ForwardTID integer not null default 0, Sendto integer not null default 0);
+create table Admin (AdminId integer primary key autoincrement, AdminName text not null, AdminPassword text not null, AdminTrueName text);
+insert into Admin (AdminName, AdminPassword, AdminTrueName) values ('admin', 'admin888', '管理员');

@@ -1,0 +1,8 @@
+namespace EvreTix.Model
+{
+    public class M_AdminInfo
+    {
+        public int AdminId { get; set; }
+        public string AdminTrueName { get; set; }
+    }
+}

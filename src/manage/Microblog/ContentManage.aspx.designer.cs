@@ -1,0 +1,24 @@
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+
+public partial class manage_Microblog_ContentManage
+{
+    protected DropDownList types;
+    protected TextBox keys;
+    protected Button souchok;
+    protected HtmlGenericControl nocontent;
+    protected Repeater repter;
+    protected Label Allnum;
+    protected Label Toppage;
+    protected Label Nextpage;
+    protected Label Downpage;
+    protected Label Endpage;
+    protected Label Nowpage;
+    protected Label PageSize;
+    protected TextBox txtPage;
+    protected DropDownList DropDownList1;
+    protected CheckBox CheckSelectAll;
+    protected Button Button1;
+    protected HtmlGenericControl cont;
+    protected HtmlForm form1;
+}
