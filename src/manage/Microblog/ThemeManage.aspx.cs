@@ -286,6 +286,7 @@ public partial class manage_Microblog_ThemeManage : System.Web.UI.Page
                 }
             }
         }
+        Bind();
 
     }
     /// <summary>
@@ -312,6 +313,7 @@ public partial class manage_Microblog_ThemeManage : System.Web.UI.Page
                 }
             }
         }
+        Bind();
     }
     protected void repter_ItemCommand(object source, RepeaterCommandEventArgs e)
     {
