@@ -5,6 +5,9 @@ using EvreTix.Model;
 
 namespace EvreTix.BLL
 {
+    /// <summary>
+    /// 替代实现：CMS的登录页不在本模块中，管理员以HTTP Basic认证登录，账号密码与Admin表核对
+    /// </summary>
     public class B_Admin
     {
         /// <summary>
