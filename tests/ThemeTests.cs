@@ -1,5 +1,7 @@
 using System.IO;
 using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Microblog.Tests
@@ -75,9 +77,9 @@ namespace Microblog.Tests
         }
 
         [Fact]
-        public void AddTheme_AsksForCredentialsAndRefusesPictureType()
+        public async Task AddTheme_AsksForCredentialsAndRefusesPictureType()
         {
-            var response = site.Anonymous.GetAsync("AddTheme.aspx").Result;
+            HttpResponseMessage response = await site.Anonymous.GetAsync("AddTheme.aspx");
             Assert.Equal(HttpStatusCode.Unauthorized, response.StatusCode);
             Assert.Equal("Basic", response.Headers.WwwAuthenticate.ToString().Split(' ')[0]);
 
