@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the microblog back office on 127.0.0.1: fastcgi-mono-server4 serves the web root, nginx passes to it.
 # PORT (default 8080) is nginx's port, PORT+1 the FastCGI one; WEB_ROOT (default src/) is the site. Ctrl-C stops it.
-set -eu
+set -u
 here=$(cd "$(dirname "$0")" && pwd)
 port=${PORT:-8080}
 root=${WEB_ROOT:-$here/src}
