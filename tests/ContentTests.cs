@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Microblog.Tests
@@ -48,7 +49,7 @@ namespace Microblog.Tests
         public void ContentManage_SearchesByUserNameAndByContent()
         {
             string name = Site.Unique("作者"), word = Site.Unique("词");
-            string id = AddPost(AddUser(name), "今天" + word), otherId = AddPost(AddUser(Site.Unique("作者")), "明天");
+            string userId = AddUser(name), id = AddPost(userId, "今天" + word), otherId = AddPost(AddUser(Site.Unique("作者")), "明天");
             string html = site.Get("ContentManage.aspx");
             string found = site.Post("ContentManage.aspx", html, "types", "0", "keys", name, "souchok", "搜索");
             Assert.True(Site.HasRow(found, id));
@@ -56,6 +57,13 @@ namespace Microblog.Tests
             found = site.Post("ContentManage.aspx", html, "types", "1", "keys", word, "souchok", "搜索");
             Assert.True(Site.HasRow(found, id));
             Assert.False(Site.HasRow(found, otherId));
+
+            string sharpId = AddPost(userId, "一" + word + " C#"), nextId = AddPost(userId, "二" + word + " C#");
+            found = site.Post("ContentManage.aspx?txtPage=1", html, "types", "1", "keys", word + " C#", "souchok", "搜索");
+            Assert.True(Site.HasRow(found, sharpId));
+            Assert.False(Site.HasRow(found, id));
+            found = site.Get("ContentManage.aspx" + Regex.Match(found, "<a href=([^\\s>]+)[^>]*>下一页").Groups[1].Value);
+            Assert.True(Site.HasRow(found, nextId));
         }
 
         [Fact]

@@ -279,10 +279,10 @@ public partial class manage_Microblog_ContentManage : System.Web.UI.Page
                 Nextpage.Enabled = true;
             }
             txtPage.Text = pds.PageSize.ToString();
-            Toppage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + keys + "&types=" + types + "&Currentpage=0>首页</a>";
-            Nextpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + keys + "&types=" + types + "&Currentpage=" + prev + ">上一页</a>";
-            Downpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + keys + "&types=" + types + "&Currentpage=" + next + ">下一页</a>";
-            Endpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + keys + "&types=" + types + "&Currentpage=" + last + ">尾页</a>";
+            Toppage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=0>首页</a>";
+            Nextpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=" + prev + ">上一页</a>";
+            Downpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=" + next + ">下一页</a>";
+            Endpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=" + last + ">尾页</a>";
             PageSize.Text = pagecount.ToString();
             Nowpage.Text = CurrentPage.ToString();
             DropDownList1.Items.Clear();
@@ -395,7 +395,7 @@ public partial class manage_Microblog_ContentManage : System.Web.UI.Page
     }
     protected void souchok_Click(object sender, EventArgs e)
     {
-        Response.Redirect("ContentManage.aspx?txtPage=" + Request.QueryString["txtPage"] + "&keys=" + keys.Text + "&types=" + types.SelectedValue + "&Currentpage=" + Request.QueryString["Currentpage"]);
+        Response.Redirect("ContentManage.aspx?txtPage=" + Request.QueryString["txtPage"] + "&keys=" + HttpUtility.UrlEncode(keys.Text) + "&types=" + types.SelectedValue + "&Currentpage=" + Request.QueryString["Currentpage"]);
     }
 
     private int GetSendTo(int id)
