@@ -84,15 +84,15 @@ public partial class manage_Microblog_ClassManage : System.Web.UI.Page
             if (prev <= 0)
             {
                 prev = 0;
-                Nextpage.Enabled = false;
+                Prevpage.Enabled = false;
             }
             else
             {
-                Nextpage.Enabled = true;
+                Prevpage.Enabled = true;
             }
             txtPage.Text = pds.PageSize.ToString();
             Toppage.Text = "<a href=?txtPage=" + txtPage.Text + "&Currentpage=0>首页</a>";
-            Nextpage.Text = "<a href=?txtPage=" + txtPage.Text + "&Currentpage=" + prev + ">上一页</a>";
+            Prevpage.Text = "<a href=?txtPage=" + txtPage.Text + "&Currentpage=" + prev + ">上一页</a>";
             Downpage.Text = "<a href=?txtPage=" + txtPage.Text + "&Currentpage=" + next + ">下一页</a>";
             Endpage.Text = "<a href=?txtPage=" + txtPage.Text + "&Currentpage=" + last + ">尾页</a>";
             PageSize.Text = pagecount.ToString();

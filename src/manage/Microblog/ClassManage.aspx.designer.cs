@@ -7,7 +7,7 @@ public partial class manage_Microblog_ClassManage
     protected Repeater repter;
     protected Label Allnum;
     protected Label Toppage;
-    protected Label Nextpage;
+    protected Label Prevpage;
     protected Label Downpage;
     protected Label Endpage;
     protected Label Nowpage;

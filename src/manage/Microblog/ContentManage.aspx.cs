@@ -272,15 +272,15 @@ public partial class manage_Microblog_ContentManage : System.Web.UI.Page
             if (prev <= 0)
             {
                 prev = 0;
-                Nextpage.Enabled = false;
+                Prevpage.Enabled = false;
             }
             else
             {
-                Nextpage.Enabled = true;
+                Prevpage.Enabled = true;
             }
             txtPage.Text = pds.PageSize.ToString();
             Toppage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=0>首页</a>";
-            Nextpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=" + prev + ">上一页</a>";
+            Prevpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=" + prev + ">上一页</a>";
             Downpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=" + next + ">下一页</a>";
             Endpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=" + last + ">尾页</a>";
             PageSize.Text = pagecount.ToString();

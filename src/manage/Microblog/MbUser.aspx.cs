@@ -172,7 +172,7 @@ public partial class manage_Microblog_MbUser : System.Web.UI.Page
                 Allnum.Text = "0";
             }
             int TotalPageCount = objPds.PageCount;
-            int CurrentPageNext = Currentpage - 1;
+            int CurrentPagePrev = Currentpage - 1;
             int CurrentPageDown = Currentpage + 1;
             if (TotalPageCount <= Currentpage)
             {
@@ -183,13 +183,13 @@ public partial class manage_Microblog_MbUser : System.Web.UI.Page
                 Downpage.Enabled = true;
 
 
-            if (CurrentPageNext <= 0)
+            if (CurrentPagePrev <= 0)
             {
-                CurrentPageNext = 0;
-                Nextpage.Enabled = false;
+                CurrentPagePrev = 0;
+                Prevpage.Enabled = false;
             }
             else
-                Nextpage.Enabled = true;
+                Prevpage.Enabled = true;
 
 
 
@@ -197,7 +197,7 @@ public partial class manage_Microblog_MbUser : System.Web.UI.Page
 
 
             Toppage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=" + 3 + "&skey=" + userid + "&Currentpage=0>首页</a>";
-            Nextpage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=" + 3 + "&skey=" + userid + "&Currentpage=" + CurrentPageNext + ">上一页</a>";
+            Prevpage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=" + 3 + "&skey=" + userid + "&Currentpage=" + CurrentPagePrev + ">上一页</a>";
             Downpage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=" + 3 + "&skey=" + userid + "&Currentpage=" + CurrentPageDown + ">下一页</a>";
             Endpage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=" + 3 + "&skey=" + userid + "&Currentpage=" + TotalPageCount + ">尾页</a>";
             PageSize.Text = TotalPageCount.ToString();

@@ -157,17 +157,17 @@ public partial class manage_Microblog_ThemeManage : System.Web.UI.Page
             if (pageupindex <= 0)
             {
                 pageupindex = 0;
-                Nextpage.Enabled = false;
+                Prevpage.Enabled = false;
             }
             else
             {
-                Nextpage.Enabled = true;
+                Prevpage.Enabled = true;
             }
             //cont绑定
             txtPage.Text = pds.PageSize.ToString();
             string sechkeyParam = HttpUtility.UrlEncode(sechkey);
             Toppage.Text = "<a href=?txtPage=" + txtPage.Text + "&souchtable=" + sechtablevalue.ToString() + "&souchkey=" + sechkeyParam + "&Currentpage=0>首页</a>";
-            Nextpage.Text = "<a href=?txtPage=" + txtPage.Text + "&souchtable=" + sechtablevalue.ToString() + "&souchkey=" + sechkeyParam + "&Currentpage=" + pageupindex.ToString() + ">上一页</a>";
+            Prevpage.Text = "<a href=?txtPage=" + txtPage.Text + "&souchtable=" + sechtablevalue.ToString() + "&souchkey=" + sechkeyParam + "&Currentpage=" + pageupindex.ToString() + ">上一页</a>";
             Downpage.Text = "<a href=?txtPage=" + txtPage.Text + "&souchtable=" + sechtablevalue.ToString() + "&souchkey=" + sechkeyParam + "&Currentpage=" + pagedownindex.ToString() + ">下一页</a>";
             Endpage.Text = "<a href=?txtPage=" + txtPage.Text + "&souchtable=" + sechtablevalue.ToString() + "&souchkey=" + sechkeyParam + "&Currentpage=" + Downnum.ToString() + ">尾页</a>";
             PageSize.Text = TotalPages.ToString();
