@@ -132,17 +132,17 @@ public partial class manage_Microblog_AddTheme : System.Web.UI.Page
     {
         bool IsFile = false;
         string FilePath = "";
-        string _FileName = "";
+        string _FileExt = "";
         string _UploadPath = Server.MapPath("/UploadFiles/Microblog/");//绝对物理路径
         string ZLAllowExt = SiteConfig.SiteOption.UploadFileExts;
-        string[] mimetype = ZLAllowExt.Split('|');
+        string[] allowExts = ZLAllowExt.Split('|');
         if (FileUpload1.HasFile)
         {
-            _FileName = Path.GetExtension(FileUpload1.FileName).ToLower();
+            _FileExt = Path.GetExtension(FileUpload1.FileName).ToLower();
             FilePath = "/UploadFiles/Microblog/" + FileUpload1.FileName;
-            for (int i = 0; i < mimetype.Length; i++)
+            for (int i = 0; i < allowExts.Length; i++)
             {
-                if (_FileName == "." + mimetype[i])
+                if (_FileExt == "." + allowExts[i])
                 { IsFile = true; }
             }
             int MaxFileSize = 1024 * 500; //500KB
@@ -168,7 +168,7 @@ public partial class manage_Microblog_AddTheme : System.Web.UI.Page
         else
         {
 
-            if (_FileName != "")
+            if (_FileExt != "")
             {
                 ClientScript.RegisterClientScriptBlock(this.GetType(), "script", "该类型文件不能上传或者该文件不可用");
                 FilePath = "错误";
