@@ -27,7 +27,7 @@ public partial class manage_Microblog_ThemeManage : System.Web.UI.Page
     public string GetClass(string classid)
     {
         M_MbClass model = bmbclass.GetSelect(DataConverter.CLng(classid));
-        if (model != null && DataConverter.CLng(model.id) > 0)
+        if (model != null && model.id > 0)
         {
             return model.ClassName;
         }
@@ -36,7 +36,7 @@ public partial class manage_Microblog_ThemeManage : System.Web.UI.Page
     public string GetCreater(string creater)
     {
         M_AdminInfo model = B_Admin.GetAdminByAdminId(DataConverter.CLng(creater));
-        if (model != null && DataConverter.CLng(model.AdminId) > 0)
+        if (model != null && model.AdminId > 0)
         {
             return model.AdminTrueName;
         }
@@ -92,7 +92,7 @@ public partial class manage_Microblog_ThemeManage : System.Web.UI.Page
             }
             else
             {
-                str = "where Id=" + DataConverter.CLng(sechkey) + "";
+                str = "where Id=" + DataConverter.CLng(sechkey);
             }
         }
         //sqlcont的值rebind,if 读取列表
@@ -130,7 +130,7 @@ public partial class manage_Microblog_ThemeManage : System.Web.UI.Page
 
             repter.DataSource = pds;
             repter.DataBind();
-            if (dt != null && dt.Rows.Count > 0 && dt != null)
+            if (dt != null && dt.Rows.Count > 0)
             {
                 Allnum.Text = dt.Rows.Count.ToString();
             }
@@ -140,7 +140,6 @@ public partial class manage_Microblog_ThemeManage : System.Web.UI.Page
             }
             //cont绑定
             int TotalPages = pds.PageCount;
-            int Current = pds.CurrentPageIndex;
             int pageupindex = currentpage - 1;
             int pagedownindex = currentpage + 1;
             int Downnum = TotalPages; //尾页的下表
@@ -329,8 +328,7 @@ public partial class manage_Microblog_ThemeManage : System.Web.UI.Page
             bool flag = bmbtheme.DeleteByGroupID(DataConverter.CLng(e.CommandArgument));
             if (flag)
             {
-                Type cstype = this.GetType();
-                ClientScript.RegisterClientScriptBlock(cstype, "script", "<script>alert('删除成功!');</script>", false);
+                ClientScript.RegisterClientScriptBlock(this.GetType(), "script", "<script>alert('删除成功!');</script>", false);
                 Bind();
             }
         }
