@@ -243,8 +243,8 @@ public partial class manage_Microblog_ThemeManage : System.Web.UI.Page
             {
 
                 id = DataConverter.CLng((repter.Items[i].FindControl("hfId") as HiddenField).Value);
-                bool l = bmbtheme.DeleteByGroupID(id);
-                if (!l)
+                bool result = bmbtheme.DeleteByGroupID(id);
+                if (!result)
                 {
                     Response.Write("<script>alert('删除失败，请重新选择！')</script>");
                     break;
@@ -277,8 +277,8 @@ public partial class manage_Microblog_ThemeManage : System.Web.UI.Page
             {
 
                 id = DataConverter.CLng((repter.Items[i].FindControl("hfId") as HiddenField).Value);
-                bool l = bmbtheme.GetUpdate(id, 0);
-                if (!l)
+                bool result = bmbtheme.GetUpdate(id, 0);
+                if (!result)
                 {
                     Response.Write("<script>alert('启用失败，请重新选择！')</script>");
                     return;
@@ -304,8 +304,8 @@ public partial class manage_Microblog_ThemeManage : System.Web.UI.Page
             {
 
                 id = DataConverter.CLng((repter.Items[i].FindControl("hfId") as HiddenField).Value);
-                bool l = bmbtheme.GetUpdate(id, 1);
-                if (!l)
+                bool result = bmbtheme.GetUpdate(id, 1);
+                if (!result)
                 {
                     Response.Write("<script>alert('停用失败，请重新选择！')</script>");
                     return;
