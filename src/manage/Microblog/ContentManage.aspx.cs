@@ -92,8 +92,6 @@ public partial class manage_Microblog_ContentManage : System.Web.UI.Page
     /// </summary>
     private string GetShowHtml(string content, string id)
     {
-        B_MbTheme but = new B_MbTheme();
-
         string[] contarr = null;
         string sendto = "";
         string contAll = "";
@@ -151,7 +149,7 @@ public partial class manage_Microblog_ContentManage : System.Web.UI.Page
                 {
                     if (!string.IsNullOrEmpty(conarr[n].Trim()) && conarr[n].IndexOf("@")<=-1)
                     {
-                        DataTable dt = but.Select_con(" where ThemeCon='" + conarr[n].Trim().Replace("'", "''") + "'", "");
+                        DataTable dt = bmbtheme.Select_con(" where ThemeCon='" + conarr[n].Trim().Replace("'", "''") + "'", "");
                         if (dt != null && dt.Rows.Count > 0)
                         {
                             str = "<a href='AddTheme.aspx?id=" + dt.Rows[0]["id"] + "'>" + conarr[n].Trim() + "</a>";
