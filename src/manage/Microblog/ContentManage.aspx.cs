@@ -27,9 +27,9 @@ public partial class manage_Microblog_ContentManage : System.Web.UI.Page
     /// <summary>
     /// 获得用户名
     /// </summary>
-    public string GetUserName(string mbid)
+    public string GetUserName(string userid)
     {
-        M_UserInfo muser = buser.GetUserByUserID(DataConverter.CLng(mbid));
+        M_UserInfo muser = buser.GetUserByUserID(DataConverter.CLng(userid));
         if (muser != null)
         {
             M_Microb mmic = bmic.GetSelectUserid(muser.UserID);
@@ -44,7 +44,7 @@ public partial class manage_Microblog_ContentManage : System.Web.UI.Page
         }
         else
         {
-            return mbid;
+            return userid;
         }
     }
     /// <summary>
