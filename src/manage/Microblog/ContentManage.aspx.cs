@@ -98,7 +98,7 @@ public partial class manage_Microblog_ContentManage : System.Web.UI.Page
         
         if (content.IndexOf("||") > -1)
         {
-            contarr = content.Split(new char[] { '|', '|' });
+            contarr = content.Split(new char[] { '|' });
             if (contarr != null && contarr.Length > 0)
             {
                 for (int i = 0; i < contarr.Length; i++)
