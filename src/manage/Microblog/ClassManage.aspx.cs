@@ -154,7 +154,7 @@ public partial class manage_Microblog_ClassManage : System.Web.UI.Page
     {
         for (int i = 0; i < repter.Items.Count; i++)
         {
-            CheckBox ckB = (CheckBox)repter.Items[i].FindControl("chkSel"); ;
+            CheckBox ckB = (CheckBox)repter.Items[i].FindControl("chkSel");
             if (CheckSelectAll.Checked)
                 ckB.Checked = true;
             else

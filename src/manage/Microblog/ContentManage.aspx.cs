@@ -319,7 +319,7 @@ public partial class manage_Microblog_ContentManage : System.Web.UI.Page
     {
         for (int i = 0; i < repter.Items.Count; i++)
         {
-            CheckBox ckB = (CheckBox)repter.Items[i].FindControl("chkSel"); ;
+            CheckBox ckB = (CheckBox)repter.Items[i].FindControl("chkSel");
             if (CheckSelectAll.Checked)
                 ckB.Checked = true;
             else
