@@ -18,21 +18,21 @@ public partial class manage_Microblog_UpdateMbUser : System.Web.UI.Page
         if (!IsPostBack)
         {
             int id = DataConverter.CLng(Request.QueryString["id"]);
-            M_Microb mmircob = bmicrob.GetSelect(id);
-            if (mmircob != null && mmircob.id > 0)
+            M_Microb mmicrob = bmicrob.GetSelect(id);
+            if (mmicrob != null && mmicrob.id > 0)
             {
-                M_UserInfo muser = buser.GetUserByUserID(mmircob.UserId);
+                M_UserInfo muser = buser.GetUserByUserID(mmicrob.UserId);
                 if (muser != null)
                 {
                     txtName.Text = muser.UserName;
                 }
-                cen.Checked = mmircob.Certification == 1 ? true : false;
-                Elect.Checked = mmircob.Elect == 1 ? true : false;
-                txtRemark.Text = mmircob.Remark;
-                txtCRemark.Text = mmircob.CRemark;
-                txtRecord.Text = mmircob.Record;
-                txttitle.Text = mmircob.Mbtitle;
-                rbisUse.Text = mmircob.Start.ToString();
+                cen.Checked = mmicrob.Certification == 1 ? true : false;
+                Elect.Checked = mmicrob.Elect == 1 ? true : false;
+                txtRemark.Text = mmicrob.Remark;
+                txtCRemark.Text = mmicrob.CRemark;
+                txtRecord.Text = mmicrob.Record;
+                txttitle.Text = mmicrob.Mbtitle;
+                rbisUse.Text = mmicrob.Start.ToString();
             }
             hfid.Value = id.ToString();
         }
@@ -40,24 +40,24 @@ public partial class manage_Microblog_UpdateMbUser : System.Web.UI.Page
     protected void EBtnSubmit_Click(object sender, EventArgs e)
     {
         int id=DataConverter.CLng(hfid.Value);
-        M_Microb mmircob = bmicrob.GetSelect(id);
-        if (mmircob != null && mmircob.id > 0)
+        M_Microb mmicrob = bmicrob.GetSelect(id);
+        if (mmicrob != null && mmicrob.id > 0)
         {
-            mmircob.Elect = Elect.Checked ? 1 : 0;
-            mmircob.Record = txtRecord.Text;
-            mmircob.Certification = cen.Checked ? 1 : 0;
-            mmircob.Mbtitle = txttitle.Text;
-            if (mmircob.Certification == 1)
+            mmicrob.Elect = Elect.Checked ? 1 : 0;
+            mmicrob.Record = txtRecord.Text;
+            mmicrob.Certification = cen.Checked ? 1 : 0;
+            mmicrob.Mbtitle = txttitle.Text;
+            if (mmicrob.Certification == 1)
             {
-                mmircob.Remark = txtRemark.Text;
-                mmircob.CRemark = txtCRemark.Text;
+                mmicrob.Remark = txtRemark.Text;
+                mmicrob.CRemark = txtCRemark.Text;
             }
             else
             {
-                mmircob.Remark = "";
-                mmircob.CRemark = "";
+                mmicrob.Remark = "";
+                mmicrob.CRemark = "";
             }
-            bool result = bmicrob.GetUpdate(mmircob);
+            bool result = bmicrob.GetUpdate(mmicrob);
             if (result)
             {
                 this.ClientScript.RegisterClientScriptBlock(this.GetType(), "script", "<script>alert('修改成功！');location.href='MbUser.aspx'</script>");
