@@ -196,10 +196,10 @@ public partial class manage_Microblog_MbUser : System.Web.UI.Page
             txtPage.Text = objPds.PageSize.ToString();
 
 
-            Toppage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=" + 3 + "&skey=" + userid + "&Currentpage=0>首页</a>";
-            Prevpage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=" + 3 + "&skey=" + userid + "&Currentpage=" + CurrentPagePrev + ">上一页</a>";
-            Downpage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=" + 3 + "&skey=" + userid + "&Currentpage=" + CurrentPageDown + ">下一页</a>";
-            Endpage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=" + 3 + "&skey=" + userid + "&Currentpage=" + TotalPageCount + ">尾页</a>";
+            Toppage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=3&skey=" + userid + "&Currentpage=0>首页</a>";
+            Prevpage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=3&skey=" + userid + "&Currentpage=" + CurrentPagePrev + ">上一页</a>";
+            Downpage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=3&skey=" + userid + "&Currentpage=" + CurrentPageDown + ">下一页</a>";
+            Endpage.Text = "<a href=?txtPage=" + txtPage.Text + "&stype=3&skey=" + userid + "&Currentpage=" + TotalPageCount + ">尾页</a>";
             PageSize.Text = TotalPageCount.ToString();
             Nowpage.Text = Currentpage.ToString();
             DropDownList1.Items.Clear();
