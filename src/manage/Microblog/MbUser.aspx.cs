@@ -96,7 +96,7 @@ public partial class manage_Microblog_MbUser : System.Web.UI.Page
         {
             Currentpage = 1;
         }
-      string TblName = string.IsNullOrEmpty(Request.QueryString["stype"]) ? Request.Form["souchtable"] : Request.QueryString["stype"];
+        string TblName = string.IsNullOrEmpty(Request.QueryString["stype"]) ? Request.Form["souchtable"] : Request.QueryString["stype"];
         string skey = string.IsNullOrEmpty(Request.QueryString["skey"]) ? Request.Form["souchkey"] : Request.QueryString["skey"];
         string userid = "";
 
@@ -329,7 +329,7 @@ public partial class manage_Microblog_MbUser : System.Web.UI.Page
     }
     protected void Button2_Click(object sender, EventArgs e)
     {
- int id = 0;
+        int id = 0;
         for (int k = 0; k <= repter.Items.Count - 1; k++)
         {
             CheckBox c = (CheckBox)repter.Items[k].FindControl("chkSel");
