@@ -277,10 +277,12 @@ public partial class manage_Microblog_ContentManage : System.Web.UI.Page
                 Prevpage.Enabled = true;
             }
             txtPage.Text = pds.PageSize.ToString();
-            Toppage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=0>首页</a>";
-            Prevpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=" + prev + ">上一页</a>";
-            Downpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=" + next + ">下一页</a>";
-            Endpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + HttpUtility.UrlEncode(keys) + "&types=" + HttpUtility.UrlEncode(types) + "&Currentpage=" + last + ">尾页</a>";
+            string keysParam = HttpUtility.UrlEncode(keys);
+            string typesParam = HttpUtility.UrlEncode(types);
+            Toppage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + keysParam + "&types=" + typesParam + "&Currentpage=0>首页</a>";
+            Prevpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + keysParam + "&types=" + typesParam + "&Currentpage=" + prev + ">上一页</a>";
+            Downpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + keysParam + "&types=" + typesParam + "&Currentpage=" + next + ">下一页</a>";
+            Endpage.Text = "<a href=?txtPage=" + txtPage.Text + "&keys=" + keysParam + "&types=" + typesParam + "&Currentpage=" + last + ">尾页</a>";
             PageSize.Text = pagecount.ToString();
             Nowpage.Text = CurrentPage.ToString();
             DropDownList1.Items.Clear();
